@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Program
 {
     const float FrameTime = 0.1f;
-    static GameObject scene;
+    public static GameObject scene;
     static int frames;
 
     static int Main(string[] args)
