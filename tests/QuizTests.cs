@@ -194,15 +194,16 @@ public class QuizTests
         Open("t2Scene");
         pubvar xxx = new pubvar();
         pubvar.xitem = 0;
-        for (int item = 1; item <= 10; item++)
+        int[] asked = new int[10];
+        for (int item = 0; item < 10; item++)
         {
             Assert.True(xxx.GenItems(false, 5));
             Assert.Equal(4, pubvar.myoptions.Skip(1).Take(4).Distinct().Count());
-            Assert.Equal(pubvar.myoptions[0], pubvar.myoptions[RightOption()]);
+            Assert.Single(pubvar.myoptions.Skip(1).Take(4), option => option == pubvar.myoptions[0]);
             Assert.Equal(5, pubvar.myoptions[5]);
-            pubvar.mypick.pwid[item] = pubvar.myoptions[0];
+            asked[item] = pubvar.myoptions[0];
         }
-        Assert.Equal(10, pubvar.mypick.pwid.Skip(1).Take(10).Distinct().Count());
+        Assert.Equal(10, asked.Distinct().Count());
         Assert.False(xxx.GenItems(false, 5));
     }
 
