@@ -189,7 +189,7 @@ public static void PreventRemoteControl () {
 	foreach (Process p in Process.GetProcesses ()) {
 		foreach (string name in remotePrograms) {
 			if (string.Equals (p.ProcessName, name, System.StringComparison.OrdinalIgnoreCase)) {
-				try { Process.GetProcessById (p.Id).Kill (); } catch (System.Exception) { }
+				try { p.Kill (); } catch (System.Exception) { }
 			}
 		}
 	}
