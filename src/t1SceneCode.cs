@@ -40,11 +40,13 @@ void Start () {
 	pubvar.oxs [1, testnum] = 0;
 	pubvar.oxs [2, testnum] = 0;
 	pubvar.xEnd = false;
-	// GenItems false means no question could be built; the screen then keeps whatever xtarget and
-	// xoopt1 held before.
+	// GenItems false means no question could be built; the test then ends at once.
 	if (xxx.GenItems (false, testnum) == true) {
 		X1test ();
-	} 
+	} else {
+		pubvar.xEnd = true;
+		xxx.EndofTestX (testnum);
+	}
 
 	pubvar.timeRemaining = pubvar.timeLimit [testnum];
 	pubvar.MyMsgBox = true;
@@ -182,9 +184,10 @@ void X1test(){
 }
 
 void modifyoxs(int tt, int x1, string y1){
-	// Stops the playing recording so it is not heard over the next word; its AudioSource is not
-	// destroyed.
+	// Stops the playing recording and removes the AudioSources it added, so it is not heard over
+	// the next word.
 	StopAllCoroutines();		
+	foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 	// Match is exact and case-sensitive: "Apple" does not equal "apple", and extra spaces count as
 	// wrong.
 	if (pubvar.mydic.engword [pubvar.myoptions [0]] == y1) {
@@ -211,8 +214,8 @@ IEnumerator PlaySingleSound(int whx){
 	string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
 	yaudio.clip = Resources.Load("voices/"+soundFile) as AudioClip;
 	yaudio.Play();
-	// Waits for the clip length, then removes only the source it added; a missing resource leaves
-	// clip null and fails here.
+	// Waits for the clip length, then removes only the source it added (modifyoxs removes it when
+	// an answer cuts the wait short); a missing resource leaves clip null and fails here.
 	yield return new WaitForSeconds(yaudio.clip.length);
 	Destroy(yaudio);
 }

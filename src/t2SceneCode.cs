@@ -45,7 +45,10 @@ void Start () {
 	pubvar.xEnd = false;
 	if (xxx.GenItems (false, testnum) == true) {
 		X2test ();
-	} 
+	} else {
+		pubvar.xEnd = true;
+		xxx.EndofTestX (testnum);
+	}
 
 	pubvar.timeRemaining = pubvar.timeLimit [testnum];
 	pubvar.MyMsgBox = true;
@@ -196,6 +199,7 @@ void X2test(){
 void modifyoxs(int tt, int x1, string y1){
 	int xitem2 = pubvar.xitem + xitembase;	
 	StopAllCoroutines();		
+	foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 	// The answer is judged by word id, not text, so two choices with the same chnword text are
 	// scored by id only.
 	if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
@@ -223,8 +227,8 @@ IEnumerator PlaySingleSound(int whx){
 	string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
 	yaudio.clip = Resources.Load("voices/"+soundFile) as AudioClip;
 	yaudio.Play();
-	// The source added here is destroyed after the clip ends, unless StopAllCoroutines cut it
-	// short.
+	// The source added here is destroyed after the clip ends, or by modifyoxs when
+	// StopAllCoroutines cuts it short.
 	yield return new WaitForSeconds(yaudio.clip.length);
 	Destroy(yaudio);
 }

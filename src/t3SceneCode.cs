@@ -54,10 +54,14 @@ public class t3SceneCode : MonoBehaviour
 
         pubvar.xEnd = false;
 
-        // When GenItems returns false, no first item is drawn. The option fields then keep
-        // whatever an earlier screen left in them.
+        // When GenItems returns false, no first item is drawn, and the test ends at once.
         if (xxx.GenItems(false, testnum))
             X3test();
+        else
+        {
+            pubvar.xEnd = true;
+            xxx.EndofTestX(testnum);
+        }
 
         // The countdown is loaded after the first item is set up, so building the item does not
         // use up answer time.
@@ -277,9 +281,13 @@ public class t3SceneCode : MonoBehaviour
     {
         int solidx = pubvar.xitem + xitembase;
 
-        // Stops the current recording so it does not run on over the next item, whose sound starts
-        // in X3test.
+        // Stops the current recording and removes its AudioSource, so it does not run on over the
+        // next item, whose sound starts in X3test.
         StopAllCoroutines();
+        foreach (AudioSource a in GetComponents<AudioSource>())
+        {
+            Destroy(a);
+        }
 
         // Options are compared by dictionary index, not by the shown text, so two entries with the
         // same meaning still score as different.
@@ -316,14 +324,14 @@ public class t3SceneCode : MonoBehaviour
     IEnumerator PlaySingleSound(int whx)
     {
         // Every playback adds its own AudioSource and removes it when the clip ends. Pressing
-        // replay quickly can leave several playing together until StopAllCoroutines runs.
+        // replay quickly can leave several playing together until modifyoxs removes them.
         AudioSource yaudio = GetComponent<AudioSource>();
         yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
         string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
         yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
         yaudio.Play();
         // If the file is missing from Resources/voices, Load returns null and clip.length throws.
-        // Playback then stops without cleaning up.
+        // Playback then stops, and its source stays until modifyoxs removes it.
         yield return new WaitForSeconds(yaudio.clip.length);
         Destroy(yaudio);
     }// end: play sound

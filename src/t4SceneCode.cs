@@ -97,6 +97,11 @@ public class t4SceneCode : MonoBehaviour
 
         if (xxx.GenItems(false, testnum))
             X4test();
+        else
+        {
+            pubvar.xEnd = true;
+            xxx.EndofTestX(testnum);
+        }
 
         pubvar.timeRemaining = pubvar.timeLimit[testnum];
 
@@ -340,6 +345,10 @@ public class t4SceneCode : MonoBehaviour
         // Scoring compares dictionary indices. The misspelled text shown on screen plays no part
         // in it.
         StopAllCoroutines();
+        foreach (AudioSource a in GetComponents<AudioSource>())
+        {
+            Destroy(a);
+        }
 
         if (pubvar.myoptions[0] == pubvar.myoptions[x1])
         {
@@ -454,8 +463,13 @@ public class t4SceneCode : MonoBehaviour
         // 至於挑選陣列的那個字串, 則要看該字串是否是最長字串
         x = 0; // 選取後挑出的假單字配置計數器
         // The start index is random in 1..3, so the first fake chosen does not always come from
-        // the first letter's first entry.
+        // the first letter's first entry; it moves back while fewer than three fakes follow it, as
+        // for a one-letter word, whose fakes are only in slots 0 to 2.
         y = Random.Range(1, 4);
+        while (y > 0 && fakestr[y + 2] == string.Empty)
+        {
+            y--;
+        }
         for (i = y; i <= 9; i++)
         {
             for (j = 0; j < x; j++) // 前面是已選上者

@@ -54,8 +54,9 @@ public class t5SceneCode : MonoBehaviour
 		// all four buttons from this value.
 		xtmp = testGUIskin.customStyles[2].normal.background;
 		ytmp = pubvar.aa6;
-		// An item is loaded only when GenItems reports one.
-		if (xxx.GenItems(false,testnum)) {X5test ();}
+		// An item is loaded only when GenItems reports one; else the test ends at once.
+		if (xxx.GenItems(false,testnum)) {X5test ();} else 
+		{pubvar.xEnd=true;xxx.EndofTestX(testnum);}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
@@ -225,9 +226,10 @@ public class t5SceneCode : MonoBehaviour
 	/// </summary>
 	void modifyoxs(int tt, int x1, string y1) {
 		int tempptr = pubvar.xitem + xitembase;
-		// Stop playback first, then clear the highlight, because a stopped Play4Sound never resets
-		// it.
+		// Stop playback and remove its sources first, then clear the highlight, because a stopped
+		// Play4Sound never resets it.
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) {Destroy(a);}
 		rePaintBtn();
 		if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
 			pubvar.oxs[0,tt] = pubvar.oxs[0,tt]+1;

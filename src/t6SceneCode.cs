@@ -58,7 +58,8 @@ public class t6SceneCode : MonoBehaviour
 		ytmp = pubvar.aa6;
 		// Runs after xtmp is set, so every sound button starts with the plain background.
 		rePaintBtn();
-		if (xxx.GenItems(false,testnum)) {X6test ();}
+		if (xxx.GenItems(false,testnum)) {X6test ();} else 
+		{pubvar.xEnd=true;xxx.EndofTestX(testnum);}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
@@ -228,9 +229,10 @@ public class t6SceneCode : MonoBehaviour
 	/// </summary>
 	void modifyoxs(int tt, int x1, string y1) {
 		int tempptr = pubvar.xitem + xitembase;
-		// Stop playback first, then clear the highlight, because a stopped Play4Sound never resets
-		// it.
+		// Stop playback and remove its sources first, then clear the highlight, because a stopped
+		// Play4Sound never resets it.
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) {Destroy(a);}
 		rePaintBtn();
 		if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
 			pubvar.oxs[0,tt] = pubvar.oxs[0,tt]+1;

@@ -34,6 +34,9 @@ public class QuizTests
 
     static string ClickOption(int option) { return Program.Do("click 100 " + (310 + 45 * (option - 1))); }
 
+    // The recordings' sources on the screen: one while a recording plays, none once all have ended.
+    static AudioSource[] Sources { get { return Program.scene.GetComponent<MonoBehaviour>().GetComponents<AudioSource>(); } }
+
     [Fact]
     public void Test1_ScoresTypedAnswers()
     {
@@ -75,6 +78,7 @@ public class QuizTests
         shown = Program.Do("key Keypad" + RightOption());
         Assert.Equal(1, pubvar.oxs[0, 3]);
         Assert.Contains(Sound(0), shown);
+        Assert.Single(Sources);
     }
 
     [Fact]
@@ -98,6 +102,7 @@ public class QuizTests
         }
         Assert.Equal(4, pubvar.oxs[0, 4]);
         Assert.True(pubvar.xEnd);
+        Assert.Empty(Sources);
     }
 
     [Theory]
@@ -116,6 +121,7 @@ public class QuizTests
         shown = Program.Do("key Alpha" + RightOption());
         Assert.Contains(Sound(1), shown);
         Assert.Equal(1, pubvar.oxs[0, scene == "t5Scene" ? 5 : 6]);
+        Assert.Single(Sources);
         Assert.Same(pubvar.aa6, styles[2].normal.background);
         Assert.Null(styles[3].normal.background);
         Assert.Single(Program.Do("wait 0.5").Split('\n'), line => line.StartsWith("sound:"));

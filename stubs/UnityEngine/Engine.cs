@@ -24,6 +24,8 @@ namespace UnityEngine
         public GameObject gameObject;
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
+
+        public T[] GetComponents<T>() where T : class { return gameObject.components.FindAll(c => c is T).ConvertAll(c => c as T).ToArray(); }
     }
 
     public class GameObject : Object
