@@ -15,7 +15,6 @@ public GUISkin testGUIskin;
 public string stringOfKeyin;
 public Texture2D btnTexture;
 
-string xy1;
 string xy2;
 
 pubvar xxx = new pubvar ();

@@ -15,7 +15,7 @@ public class t3SceneCode : MonoBehaviour
     public GUISkin testGUIskin;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private string xy1, xy2;
+    private string xy2;
 
     pubvar xxx = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 3;
@@ -26,7 +26,6 @@ public class t3SceneCode : MonoBehaviour
     private int xitembase = 2 * (pubvar.mypicknum - 1);
     private GUIStyle guiStyle = new GUIStyle();
     private GUIStyle guiStyle2 = new GUIStyle();
-    private GUIStyle guiStyle3 = new GUIStyle();
     //---------------------
     void Start()
     {

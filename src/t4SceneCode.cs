@@ -15,7 +15,7 @@ public class t4SceneCode : MonoBehaviour
     public GUISkin testGUIskin;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private string xy1, xy2;
+    private string xy2;
 
     pubvar xxx = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 4;
@@ -25,7 +25,6 @@ public class t4SceneCode : MonoBehaviour
     private int xitembase = 3 * (pubvar.mypicknum - 1);
     private GUIStyle guiStyle = new GUIStyle();
     private GUIStyle guiStyle2 = new GUIStyle();
-    private GUIStyle guiStyle3 = new GUIStyle();
     // 偽造的假的List, 這兩個陣列使用於電腦隨機找到一個單字, 該單字單字母替換後隨機的假造假單字
     // 該假單字會與真實的單字在 該考卷中同時存在, 所以要挑四個假的單子, 將該單字也選入成為四個選項
     //------

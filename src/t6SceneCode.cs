@@ -18,7 +18,6 @@ public class t6SceneCode : MonoBehaviour
 	public string stringOfKeyin = null;
 	public Texture2D btnTexture = null;
 	pubvar xxx = new pubvar();
-	string xy1;
 	string xy2;
 	
 	HHFtimer myTimer = new HHFtimer();
