@@ -18,7 +18,7 @@ public Texture2D btnTexture;
 string xy2;
 string xy3;
 
-pubvar xxx = new pubvar ();
+pubvar quiz = new pubvar ();
 HHFtimer myTimer = new HHFtimer ();
 int testnum = 1;
 
@@ -28,7 +28,7 @@ GUIStyle guiStyle4 = new GUIStyle ();
 
 void Start () {
 	pubvar.myScreenW = Screen.width;
-	xxx.AdjScale ();	
+	quiz.AdjScale ();	
 	if (pubvar.xmode == 2) {
 		pubvar.PreventRemoteControl ();
 	}
@@ -40,11 +40,11 @@ void Start () {
 	pubvar.oxs [2, testnum] = 0;
 	pubvar.xEnd = false;
 	// GenItems false means no question could be built; the test then ends at once.
-	if (xxx.GenItems (false, testnum) == true) {
+	if (quiz.GenItems (false, testnum) == true) {
 		X1test ();
 	} else {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (testnum);
+		quiz.EndofTestX (testnum);
 	}
 
 	pubvar.timeRemaining = pubvar.timeLimit [testnum];
@@ -63,7 +63,7 @@ void Update () {
 	if (pubvar.xEnd == false) {	
 	if (myTimer.TestXOver () == true) {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (testnum);
+		quiz.EndofTestX (testnum);
 	}
  }
 }
@@ -107,7 +107,7 @@ void OnGUI() {
 	guiStyle.wordWrap = false;
 	guiStyle.alignment = TextAnchor.MiddleLeft;
 	if (GUI.Button (new Rect (pubvar.baseW-105, 160, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (0);
+		quiz.ResetAllmyWin (0);
 	}
 	guiStyle.fontSize = 32;
 	guiStyle.normal.textColor = pubvar.mycolor6;	
@@ -150,22 +150,22 @@ void OnGUI() {
 		stringOfKeyin = string.Empty;
 		}
 	}	
-	xxx.showRightWrong (600, 550, testnum, guiStyle);	
-	xy2 = xxx.CngBtnTxt (testnum);
+	quiz.showRightWrong (600, 550, testnum, guiStyle);	
+	xy2 = quiz.CngBtnTxt (testnum);
 	if (GUI.Button (new Rect (106, 625, 200, 50), xy2, guiStyle2)) {	
 		// When the test is still running, the first click only opens the yes/no window;
 		// JmpNxtTstScn is still called the same frame.
 		if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == false)) {
 			pubvar.MyYNdiag = true;			
 		}		
-		xxx.JmpNxtTstScn (testnum, guiStyle2);						
+		quiz.JmpNxtTstScn (testnum, guiStyle2);						
      }
 	if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == true)) {
 	  pubvar.myMsg = pubvar.StrTable [155];
-	  xxx.myDrawYNWin ();
+	  quiz.myDrawYNWin ();
 	}
 	if (pubvar.MyYesBtn) {
-	  xxx.JmpNxtTstScn (testnum, guiStyle2);
+	  quiz.JmpNxtTstScn (testnum, guiStyle2);
     }
 	pubvar.LowTitle2(guiStyle);
 }
@@ -179,7 +179,7 @@ void X1test(){
 	pubvar.mypick.pwid [pubvar.xitem] = pubvar.myoptions [0];
 	pubvar.mypick.myopt1num [pubvar.xitem] = pubvar.myoptions [1];
 	pubvar.mypick.myopt1 [pubvar.xitem] = pubvar.xoopt1;		
-	xxx.myCloseWin ();	
+	quiz.myCloseWin ();	
 }
 
 void modifyoxs(int tt, int x1, string y1){
@@ -198,11 +198,11 @@ void modifyoxs(int tt, int x1, string y1){
 	}
 	pubvar.mypick.youranswer [pubvar.xitem] = y1;
 	// After scoring, the next item is built, or the test ends when GenItems reports none left.
-	if (xxx.GenItems (false, testnum) == true) {
+	if (quiz.GenItems (false, testnum) == true) {
 		X1test ();
 	} else {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (tt);
+		quiz.EndofTestX (tt);
 	}
 }
 

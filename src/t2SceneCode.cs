@@ -17,7 +17,7 @@ public Texture2D btnTexture;
 
 string xy2;
 
-pubvar xxx = new pubvar ();
+pubvar quiz = new pubvar ();
 HHFtimer myTimer = new HHFtimer ();
 int testnum = 2;
 /// <summary>
@@ -32,7 +32,7 @@ GUIStyle guiStyle3 = new GUIStyle ();
 
 void Start () {
 	pubvar.myScreenW = Screen.width;
-	xxx.AdjScale ();
+	quiz.AdjScale ();
 		
 	if (pubvar.xmode == 2) {
 		pubvar.PreventRemoteControl ();
@@ -42,11 +42,11 @@ void Start () {
 	pubvar.oxs [1, testnum] = 0;
 	pubvar.oxs [2, testnum] = 0;
 	pubvar.xEnd = false;
-	if (xxx.GenItems (false, testnum) == true) {
+	if (quiz.GenItems (false, testnum) == true) {
 		X2test ();
 	} else {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (testnum);
+		quiz.EndofTestX (testnum);
 	}
 
 	pubvar.timeRemaining = pubvar.timeLimit [testnum];
@@ -62,7 +62,7 @@ void Update () {
 	if (pubvar.xEnd == false) {	
 	if (myTimer.TestXOver () == true) {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (testnum);
+		quiz.EndofTestX (testnum);
 	}
  }
 }
@@ -100,19 +100,19 @@ void OnGUI() {
 	// The top button resets window 0; the next four line up with choices 1-4 and reset windows
 	// 1-4.
 	if (GUI.Button (new Rect (pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (0);
+		quiz.ResetAllmyWin (0);
 	}
 	if (GUI.Button (new Rect (pubvar.baseW-100, 300, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (1);
+		quiz.ResetAllmyWin (1);
 	}
 	if (GUI.Button (new Rect (pubvar.baseW-100, 345, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (2);
+		quiz.ResetAllmyWin (2);
 	}
 	if (GUI.Button (new Rect (pubvar.baseW-100, 390, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (3);
+		quiz.ResetAllmyWin (3);
 	}
 	if (GUI.Button (new Rect (pubvar.baseW-100, 435, 60, 40), btn2Texture, testGUIskin.customStyles [1])) {
-		xxx.ResetAllmyWin (4);
+		quiz.ResetAllmyWin (4);
 	}
 	// GUI.skin.button is the shared skin style, so the font size and alignment set here stay on
 	// the skin.
@@ -151,8 +151,8 @@ void OnGUI() {
 	// The timer label is drawn after the choices, so it uses the unwrapped style with the
 	// question's dynamic font size.
 	GUI.Label (new Rect (730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);	
-	xxx.showRightWrong (600, 500, testnum, guiStyle);
-	xy2 = xxx.CngBtnTxt (testnum);
+	quiz.showRightWrong (600, 500, testnum, guiStyle);
+	xy2 = quiz.CngBtnTxt (testnum);
 	guiStyle2 = GUI.skin.button;
 	guiStyle2.fontSize = 32;
 	guiStyle2.alignment = TextAnchor.MiddleCenter;
@@ -162,14 +162,14 @@ void OnGUI() {
 		if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == false)) {
 			pubvar.MyYNdiag = true;			
 		}		
-		xxx.JmpNxtTstScn (testnum, guiStyle2);						
+		quiz.JmpNxtTstScn (testnum, guiStyle2);						
      }
 	if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == true)) {
 	  pubvar.myMsg = pubvar.StrTable [155];
-	  xxx.myDrawYNWin ();
+	  quiz.myDrawYNWin ();
 	}
 	if (pubvar.MyYesBtn) {
-	  xxx.JmpNxtTstScn (testnum, guiStyle2);
+	  quiz.JmpNxtTstScn (testnum, guiStyle2);
     }
 	pubvar.LowTitle2(guiStyle);
 }
@@ -211,11 +211,11 @@ void modifyoxs(int tt, int x1, string y1){
 	// The chosen position is stored, e.g. "3", not the choice text; test 1 stores the typed text.
 	pubvar.mypick.youranswer [xitem2] = x1.ToString();
 	// Scores, then builds the next item or ends the test when GenItems returns false.
-	if (xxx.GenItems (false, testnum) == true) {
+	if (quiz.GenItems (false, testnum) == true) {
 		X2test ();
 	} else {
 		pubvar.xEnd = true;
-		xxx.EndofTestX (tt);
+		quiz.EndofTestX (tt);
 	}
 }
 

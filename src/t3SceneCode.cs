@@ -17,7 +17,7 @@ public class t3SceneCode : MonoBehaviour
     public Texture2D btnTexture;
     private string xy2;
 
-    pubvar xxx = new pubvar(); HHFtimer myTimer = new HHFtimer();
+    pubvar quiz = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 3;
     /// <summary>
     /// Per-item records for this test start at this base. With mypicknum = 11, test 3 writes from
@@ -31,7 +31,7 @@ public class t3SceneCode : MonoBehaviour
     {
         pubvar.myScreenW = Screen.width;
 
-        xxx.AdjScale();
+        quiz.AdjScale();
 
         if (pubvar.xmode == 2)
         {
@@ -54,12 +54,12 @@ public class t3SceneCode : MonoBehaviour
         pubvar.xEnd = false;
 
         // When GenItems returns false, no first item is drawn, and the test ends at once.
-        if (xxx.GenItems(false, testnum))
+        if (quiz.GenItems(false, testnum))
             X3test();
         else
         {
             pubvar.xEnd = true;
-            xxx.EndofTestX(testnum);
+            quiz.EndofTestX(testnum);
         }
 
         // The countdown is loaded after the first item is set up, so building the item does not
@@ -86,7 +86,7 @@ public class t3SceneCode : MonoBehaviour
             if (myTimer.TestXOver())
             {
                 pubvar.xEnd = true;
-                xxx.EndofTestX(testnum);
+                quiz.EndofTestX(testnum);
             }
         }
     }
@@ -135,19 +135,19 @@ public class t3SceneCode : MonoBehaviour
         guiStyle.normal.textColor = pubvar.mycolor6;
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(1);
+            quiz.ResetAllmyWin(1);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(2);
+            quiz.ResetAllmyWin(2);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45 * 2, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(3);
+            quiz.ResetAllmyWin(3);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45 * 3, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(4);
+            quiz.ResetAllmyWin(4);
         }
 
         // OPTION 1, 索引0為正確答案
@@ -196,7 +196,7 @@ public class t3SceneCode : MonoBehaviour
 
         // -------------------------------------------------------------------
         // 選對選錯的判斷以及顯示
-        xxx.showRightWrong(600, 500, testnum, guiStyle);
+        quiz.showRightWrong(600, 500, testnum, guiStyle);
 
 
         // -------------------------------------------------------------------
@@ -208,7 +208,7 @@ public class t3SceneCode : MonoBehaviour
         guiStyle2.fontSize = 32;
         guiStyle2.alignment = TextAnchor.MiddleCenter;
 
-        xy2 = xxx.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
+        xy2 = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
         // Pressing this before the test ends opens a yes/no dialog instead of leaving straight
         // away. JmpNxtTstScn is still called here, and the Yes answer below also leads to it.
         if (GUI.Button(new Rect(80 + 128, 625, 200, 50), xy2, guiStyle2))
@@ -221,7 +221,7 @@ public class t3SceneCode : MonoBehaviour
                     pubvar.MyYNdiag = true;
                 }
             }
-            xxx.JmpNxtTstScn(testnum, guiStyle2);
+            quiz.JmpNxtTstScn(testnum, guiStyle2);
         }
 
         // -------------------------------------------------------------------
@@ -232,14 +232,14 @@ public class t3SceneCode : MonoBehaviour
             if (pubvar.MyYNdiag)
             {
                 pubvar.myMsg = pubvar.StrTable[155]; // go next test?
-                xxx.myDrawYNWin();
+                quiz.myDrawYNWin();
             }
         }
 
         // 經由對話盒來決定進入下一站
         if (pubvar.MyYesBtn)
         {
-            xxx.JmpNxtTstScn(testnum, guiStyle2);
+            quiz.JmpNxtTstScn(testnum, guiStyle2);
         }
 
         pubvar.LowTitle2(guiStyle);
@@ -270,7 +270,7 @@ public class t3SceneCode : MonoBehaviour
         pubvar.mypick.myopt4num[solidx] = pubvar.myoptions[4];
         pubvar.mypick.myopt4[solidx] = pubvar.xoopt4;
         // 不使用關閉彈跳視窗
-        xxx.myCloseWin();
+        quiz.myCloseWin();
         // 測驗項目按鈕 (每題開頭)
         StartCoroutine(PlaySingleSound(0)); // 因為是單選題
     }
@@ -306,7 +306,7 @@ public class t3SceneCode : MonoBehaviour
         // The position the learner chose, from 1 to 4, is stored as text.
         pubvar.mypick.youranswer[solidx] = x1.ToString();
 
-        if (xxx.GenItems(false, testnum))
+        if (quiz.GenItems(false, testnum))
         {
             X3test();
         }
@@ -314,7 +314,7 @@ public class t3SceneCode : MonoBehaviour
         {
             pubvar.xEnd = true;
 
-            xxx.EndofTestX(tt);
+            quiz.EndofTestX(tt);
         }
 
     }

@@ -17,7 +17,7 @@ public class t4SceneCode : MonoBehaviour
     public Texture2D btnTexture;
     private string xy2;
 
-    pubvar xxx = new pubvar(); HHFtimer myTimer = new HHFtimer();
+    pubvar quiz = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 4;
     /// <summary>
     /// Test 4's per-item records start at 3 * (mypicknum - 1). This follows on from test 3's rows.
@@ -77,7 +77,7 @@ public class t4SceneCode : MonoBehaviour
     {
         pubvar.myScreenW = Screen.width;
 
-        xxx.AdjScale();
+        quiz.AdjScale();
 
         if (pubvar.xmode == 2)
         {
@@ -94,12 +94,12 @@ public class t4SceneCode : MonoBehaviour
 
         pubvar.xEnd = false;
 
-        if (xxx.GenItems(false, testnum))
+        if (quiz.GenItems(false, testnum))
             X4test();
         else
         {
             pubvar.xEnd = true;
-            xxx.EndofTestX(testnum);
+            quiz.EndofTestX(testnum);
         }
 
         pubvar.timeRemaining = pubvar.timeLimit[testnum];
@@ -119,7 +119,7 @@ public class t4SceneCode : MonoBehaviour
             if (myTimer.TestXOver())
             {
                 pubvar.xEnd = true;
-                xxx.EndofTestX(testnum);
+                quiz.EndofTestX(testnum);
             }
         }
     }
@@ -166,19 +166,19 @@ public class t4SceneCode : MonoBehaviour
         guiStyle.normal.textColor = pubvar.mycolor6;
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(1);
+            quiz.ResetAllmyWin(1);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(2);
+            quiz.ResetAllmyWin(2);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45 * 2, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(3);
+            quiz.ResetAllmyWin(3);
         }
         if (GUI.Button(new Rect(pubvar.baseW - 100, 300 + 45 * 3, 60, 40), btn2Texture, testGUIskin.customStyles[1]))
         {
-            xxx.ResetAllmyWin(4);
+            quiz.ResetAllmyWin(4);
         }
 
         // OPTION 1, 索引0為正確答案
@@ -224,7 +224,7 @@ public class t4SceneCode : MonoBehaviour
 
         // -------------------------------------------------------------------
         // 選對選錯的判斷以及顯示
-        xxx.showRightWrong(600, 500, testnum, guiStyle);
+        quiz.showRightWrong(600, 500, testnum, guiStyle);
 
 
         // -------------------------------------------------------------------
@@ -236,7 +236,7 @@ public class t4SceneCode : MonoBehaviour
         guiStyle2.fontSize = 32;
         guiStyle2.alignment = TextAnchor.MiddleCenter;
 
-        xy2 = xxx.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
+        xy2 = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
         if (GUI.Button(new Rect(80 + 128, 625, 200, 50), xy2, guiStyle2))
         {
             if (!pubvar.xEnd)
@@ -247,7 +247,7 @@ public class t4SceneCode : MonoBehaviour
                     pubvar.MyYNdiag = true;
                 }
             }
-            xxx.JmpNxtTstScn(testnum, guiStyle2);
+            quiz.JmpNxtTstScn(testnum, guiStyle2);
         }
 
         // -------------------------------------------------------------------
@@ -258,14 +258,14 @@ public class t4SceneCode : MonoBehaviour
             if (pubvar.MyYNdiag)
             {
                 pubvar.myMsg = pubvar.StrTable[155]; // go next test?
-                xxx.myDrawYNWin();
+                quiz.myDrawYNWin();
             }
         }
 
         // 經由對話盒來決定進入下一站
         if (pubvar.MyYesBtn)
         {
-            xxx.JmpNxtTstScn(testnum, guiStyle2);
+            quiz.JmpNxtTstScn(testnum, guiStyle2);
         }
 
         pubvar.LowTitle2(guiStyle);
@@ -331,7 +331,7 @@ public class t4SceneCode : MonoBehaviour
         pubvar.mypick.myopt4num[solidx] = pubvar.myoptions[4];
         pubvar.mypick.myopt4[solidx] = pubvar.xoopt4;
         // 不使用關閉彈跳視窗
-        xxx.myCloseWin();
+        quiz.myCloseWin();
         // 測驗項目按鈕 (每題開頭)
         StartCoroutine(PlaySingleSound(0)); // 因為是單選題
     }
@@ -364,7 +364,7 @@ public class t4SceneCode : MonoBehaviour
 
         pubvar.mypick.youranswer[solidx] = x1.ToString();
 
-        if (xxx.GenItems(false, testnum))
+        if (quiz.GenItems(false, testnum))
         {
             X4test();
         }
@@ -372,7 +372,7 @@ public class t4SceneCode : MonoBehaviour
         {
             pubvar.xEnd = true;
 
-            xxx.EndofTestX(tt);
+            quiz.EndofTestX(tt);
         }
 
     }

@@ -17,7 +17,7 @@ public class t5SceneCode : MonoBehaviour
 	public GUISkin    testGUIskin = null;
 	public string stringOfKeyin = null;
 	public Texture2D btnTexture = null;
-	pubvar xxx = new pubvar();
+	pubvar quiz = new pubvar();
 	string xy2;
 	
 	HHFtimer myTimer = new HHFtimer();
@@ -37,7 +37,7 @@ public class t5SceneCode : MonoBehaviour
 	
 	void Start() {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale ();
+		quiz.AdjScale ();
 		if (pubvar.xmode == 2) {
 			pubvar.PreventRemoteControl ();
 		}
@@ -54,8 +54,8 @@ public class t5SceneCode : MonoBehaviour
 		xtmp = testGUIskin.customStyles[2].normal.background;
 		ytmp = pubvar.aa6;
 		// An item is loaded only when GenItems reports one; else the test ends at once.
-		if (xxx.GenItems(false,testnum)) {X5test ();} else 
-		{pubvar.xEnd=true;xxx.EndofTestX(testnum);}
+		if (quiz.GenItems(false,testnum)) {X5test ();} else 
+		{pubvar.xEnd=true;quiz.EndofTestX(testnum);}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
@@ -69,7 +69,7 @@ public class t5SceneCode : MonoBehaviour
 	
 	void Update() {
 		// xEnd makes EndofTestX run once, whether the timer or the last answer ends the test.
-		if (!pubvar.xEnd && myTimer.TestXOver()) {pubvar.xEnd = true; xxx.EndofTestX(testnum);}
+		if (!pubvar.xEnd && myTimer.TestXOver()) {pubvar.xEnd = true; quiz.EndofTestX(testnum);}
 	}
 	
 	void Awake()  {
@@ -106,7 +106,7 @@ public class t5SceneCode : MonoBehaviour
 		GUI.Label (new Rect(40,202,pubvar.baseW-200,100), pubvar.xtarget,guiStyle);
 		
 		if (GUI.Button (new Rect(pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(0);
+			quiz.ResetAllmyWin(0);
 		}
 		
 		int btnW = 100;
@@ -161,28 +161,28 @@ public class t5SceneCode : MonoBehaviour
 		guiStyle.fontSize = 32;
 		GUI.Label (new Rect(730,160,250,32),pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining),guiStyle);
 
-		xxx.showRightWrong(600,500,testnum,guiStyle);
+		quiz.showRightWrong(600,500,testnum,guiStyle);
 
 		// guiStyle2 now refers to the skin's button style itself, so fontSize 32 changes that
 		// style too. The answer buttons above use it from the next OnGUI call.
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		
-		xy2 = xxx.CngBtnTxt(testnum);
+		xy2 = quiz.CngBtnTxt(testnum);
 		if (GUI.Button (new Rect(208,625,200,50),xy2, guiStyle2)) {
 			rePaintBtn();
 			
 			// While the test runs, this button opens the yes/no dialog drawn below. A yes is then
 			// handled through MyYesBtn.
 			if (!pubvar.xEnd && !pubvar.MyYNdiag) {pubvar.MyYNdiag = true;}
-			xxx.JmpNxtTstScn(testnum,guiStyle2);
+			quiz.JmpNxtTstScn(testnum,guiStyle2);
 		}
 		if (!pubvar.xEnd && pubvar.MyYNdiag) {
 			pubvar.myMsg = pubvar.StrTable[155]; 
-			xxx.myDrawYNWin();
+			quiz.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn) {
-			xxx.JmpNxtTstScn(testnum,guiStyle2);}
+			quiz.JmpNxtTstScn(testnum,guiStyle2);}
 		
 		pubvar.LowTitle2(guiStyle);
 
@@ -216,7 +216,7 @@ public class t5SceneCode : MonoBehaviour
 		pubvar.mypick.myopt3[tempptr]=pubvar.xoopt3;
 		pubvar.mypick.myopt4num[tempptr]=pubvar.myoptions[4];
 		pubvar.mypick.myopt4[tempptr]=pubvar.xoopt4;
-		xxx.myCloseWin();
+		quiz.myCloseWin();
 		StartCoroutine(Play4Sound());
 	}
 	
@@ -238,8 +238,8 @@ public class t5SceneCode : MonoBehaviour
 			pubvar.mypick.rightwrong[tempptr] = false;
 		}
 		pubvar.mypick.youranswer[tempptr]= x1.ToString();
-		if (xxx.GenItems(false,testnum)) {X5test ();} else 
-		{pubvar.xEnd=true;xxx.EndofTestX(tt);}
+		if (quiz.GenItems(false,testnum)) {X5test ();} else 
+		{pubvar.xEnd=true;quiz.EndofTestX(tt);}
 	}
 	
 	

@@ -17,7 +17,7 @@ public class t6SceneCode : MonoBehaviour
 	public GUISkin    testGUIskin = null;
 	public string stringOfKeyin = null;
 	public Texture2D btnTexture = null;
-	pubvar xxx = new pubvar();
+	pubvar quiz = new pubvar();
 	string xy2;
 	
 	HHFtimer myTimer = new HHFtimer();
@@ -38,7 +38,7 @@ public class t6SceneCode : MonoBehaviour
 	
 	void Start() {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale ();
+		quiz.AdjScale ();
 		if (pubvar.xmode == 2) {
 			pubvar.PreventRemoteControl ();
 		}
@@ -57,8 +57,8 @@ public class t6SceneCode : MonoBehaviour
 		ytmp = pubvar.aa6;
 		// Runs after xtmp is set, so every sound button starts with the plain background.
 		rePaintBtn();
-		if (xxx.GenItems(false,testnum)) {X6test ();} else 
-		{pubvar.xEnd=true;xxx.EndofTestX(testnum);}
+		if (quiz.GenItems(false,testnum)) {X6test ();} else 
+		{pubvar.xEnd=true;quiz.EndofTestX(testnum);}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
 		pubvar.MyMsgBox = true;
 	}
@@ -72,7 +72,7 @@ public class t6SceneCode : MonoBehaviour
 	
 	void Update() {
 		// xEnd makes EndofTestX run once, whether the timer or the last answer ends the test.
-		if (!pubvar.xEnd && myTimer.TestXOver()) {pubvar.xEnd = true; xxx.EndofTestX(testnum);}
+		if (!pubvar.xEnd && myTimer.TestXOver()) {pubvar.xEnd = true; quiz.EndofTestX(testnum);}
 	}
 	
 	void Awake()  {
@@ -109,7 +109,7 @@ public class t6SceneCode : MonoBehaviour
 		GUI.Label (new Rect(40,202,pubvar.baseW-200,100), pubvar.xtarget,guiStyle);
 		
 		if (GUI.Button (new Rect(pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(0);
+			quiz.ResetAllmyWin(0);
 		}
 		
 		int btnW = 100;
@@ -164,28 +164,28 @@ public class t6SceneCode : MonoBehaviour
 		guiStyle.fontSize = 32;
 		GUI.Label (new Rect(730,160,250,32),pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining),guiStyle);
 		
-		xxx.showRightWrong(600,500,testnum,guiStyle);
+		quiz.showRightWrong(600,500,testnum,guiStyle);
 		
 		// guiStyle2 now refers to the skin's button style itself, so fontSize 32 changes that
 		// style too. The answer buttons above use it from the next OnGUI call.
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		
-		xy2 = xxx.CngBtnTxt(testnum);
+		xy2 = quiz.CngBtnTxt(testnum);
 		if (GUI.Button (new Rect(208,625,200,50),xy2, guiStyle2)) {
 			rePaintBtn();
 			
 			// While the test runs, this button opens the yes/no dialog drawn below. A yes is then
 			// handled through MyYesBtn.
 			if (!pubvar.xEnd && !pubvar.MyYNdiag) {pubvar.MyYNdiag = true;}
-			xxx.JmpNxtTstScn(testnum,guiStyle2);
+			quiz.JmpNxtTstScn(testnum,guiStyle2);
 		}
 		if (!pubvar.xEnd && pubvar.MyYNdiag) {
 			pubvar.myMsg = pubvar.StrTable[155]; 
-			xxx.myDrawYNWin();
+			quiz.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn) {
-			xxx.JmpNxtTstScn(testnum,guiStyle2);}
+			quiz.JmpNxtTstScn(testnum,guiStyle2);}
 		
 		pubvar.LowTitle2(guiStyle);
 	}
@@ -219,7 +219,7 @@ public class t6SceneCode : MonoBehaviour
 		pubvar.mypick.myopt3[tempptr]=pubvar.xoopt3;
 		pubvar.mypick.myopt4num[tempptr]=pubvar.myoptions[4];
 		pubvar.mypick.myopt4[tempptr]=pubvar.xoopt4;
-		xxx.myCloseWin();
+		quiz.myCloseWin();
 		StartCoroutine(Play4Sound());
 	}
 	
@@ -241,8 +241,8 @@ public class t6SceneCode : MonoBehaviour
 			pubvar.mypick.rightwrong[tempptr] = false;
 		}
 		pubvar.mypick.youranswer[tempptr]= x1.ToString();
-		if (xxx.GenItems(false,testnum)) {X6test ();} else 
-		{pubvar.xEnd=true;xxx.EndofTestX(tt);}
+		if (quiz.GenItems(false,testnum)) {X6test ();} else 
+		{pubvar.xEnd=true;quiz.EndofTestX(tt);}
 	}
 	
 	

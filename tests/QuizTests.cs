@@ -198,30 +198,30 @@ public class QuizTests
     public void GenItems_BuildsFourDifferentOptionsAndAsksNoWordTwice()
     {
         Open("t2Scene");
-        pubvar xxx = new pubvar();
+        pubvar quiz = new pubvar();
         pubvar.xitem = 0;
         int[] asked = new int[10];
         for (int item = 0; item < 10; item++)
         {
-            Assert.True(xxx.GenItems(false, 5));
+            Assert.True(quiz.GenItems(false, 5));
             Assert.Equal(4, pubvar.myoptions.Skip(1).Take(4).Distinct().Count());
             Assert.Single(pubvar.myoptions.Skip(1).Take(4), option => option == pubvar.myoptions[0]);
             Assert.Equal(5, pubvar.myoptions[5]);
             asked[item] = pubvar.myoptions[0];
         }
         Assert.Equal(10, asked.Distinct().Count());
-        Assert.False(xxx.GenItems(false, 5));
+        Assert.False(quiz.GenItems(false, 5));
     }
 
     [Fact]
     public void GenItems_StopsWhenTheListRunsOutOrIsTooShort()
     {
-        pubvar xxx = new pubvar();
+        pubvar quiz = new pubvar();
         Open("t2Scene", "one", "two", "three", "four", "five");
-        for (int item = 2; item <= 5; item++) Assert.True(xxx.GenItems(false, 2));
-        Assert.False(xxx.GenItems(false, 2));
+        for (int item = 2; item <= 5; item++) Assert.True(quiz.GenItems(false, 2));
+        Assert.False(quiz.GenItems(false, 2));
         Open("t2Scene", "one", "two", "three");
-        Assert.False(xxx.GenItems(false, 2));
+        Assert.False(quiz.GenItems(false, 2));
     }
 
     [Fact]
