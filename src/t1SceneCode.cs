@@ -15,8 +15,8 @@ public GUISkin testGUIskin;
 public string stringOfKeyin;
 public Texture2D btnTexture;
 
-string xy2;
-string xy3;
+string bottomBtnTxt;
+string lettersTyped;
 
 pubvar quiz = new pubvar ();
 HHFtimer myTimer = new HHFtimer ();
@@ -113,8 +113,8 @@ void OnGUI() {
 	guiStyle.normal.textColor = pubvar.mycolor6;	
 	// Shows typed length against the answer length, e.g. 3 typed for a 5-letter answer reads "3/5"
 	// followed by ")".
-	xy3 = pubvar.StrTable [35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length + ")";	
-	GUI.Label (new Rect (40, 330, pubvar.baseW, 32), xy3, guiStyle);
+	lettersTyped = pubvar.StrTable [35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length + ")";	
+	GUI.Label (new Rect (40, 330, pubvar.baseW, 32), lettersTyped, guiStyle);
 	GUI.Label (new Rect (730, 330, 100, 32), pubvar.StrTable[1] + myTimer.timeStr (pubvar.timeRemaining), guiStyle);
 	// GUI.skin.textField is taken by reference, so these changes alter the shared skin style, and
 	// the aa1-aa3 backgrounds set in Start are overwritten.
@@ -151,8 +151,8 @@ void OnGUI() {
 		}
 	}	
 	quiz.showRightWrong (600, 550, testnum, guiStyle);	
-	xy2 = quiz.CngBtnTxt (testnum);
-	if (GUI.Button (new Rect (106, 625, 200, 50), xy2, guiStyle2)) {	
+	bottomBtnTxt = quiz.CngBtnTxt (testnum);
+	if (GUI.Button (new Rect (106, 625, 200, 50), bottomBtnTxt, guiStyle2)) {	
 		// When the test is still running, the first click only opens the yes/no window;
 		// JmpNxtTstScn is still called the same frame.
 		if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == false)) {

@@ -15,7 +15,7 @@ public GUISkin testGUIskin;
 public string stringOfKeyin;
 public Texture2D btnTexture;
 
-string xy2;
+string bottomBtnTxt;
 
 pubvar quiz = new pubvar ();
 HHFtimer myTimer = new HHFtimer ();
@@ -152,11 +152,11 @@ void OnGUI() {
 	// question's dynamic font size.
 	GUI.Label (new Rect (730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);	
 	quiz.showRightWrong (600, 500, testnum, guiStyle);
-	xy2 = quiz.CngBtnTxt (testnum);
+	bottomBtnTxt = quiz.CngBtnTxt (testnum);
 	guiStyle2 = GUI.skin.button;
 	guiStyle2.fontSize = 32;
 	guiStyle2.alignment = TextAnchor.MiddleCenter;
-	if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2)) {	
+	if (GUI.Button (new Rect (208, 625, 200, 50), bottomBtnTxt, guiStyle2)) {	
 		// The first click only raises the yes/no window, and JmpNxtTstScn is called the same
 		// frame.
 		if ((pubvar.xEnd == false) && (pubvar.MyYNdiag == false)) {

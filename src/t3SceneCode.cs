@@ -15,7 +15,7 @@ public class t3SceneCode : MonoBehaviour
     public GUISkin testGUIskin;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private string xy2;
+    private string bottomBtnTxt;
 
     pubvar quiz = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 3;
@@ -208,10 +208,10 @@ public class t3SceneCode : MonoBehaviour
         guiStyle2.fontSize = 32;
         guiStyle2.alignment = TextAnchor.MiddleCenter;
 
-        xy2 = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
+        bottomBtnTxt = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
         // Pressing this before the test ends opens a yes/no dialog instead of leaving straight
         // away. JmpNxtTstScn is still called here, and the Yes answer below also leads to it.
-        if (GUI.Button(new Rect(80 + 128, 625, 200, 50), xy2, guiStyle2))
+        if (GUI.Button(new Rect(80 + 128, 625, 200, 50), bottomBtnTxt, guiStyle2))
         {
             if (!pubvar.xEnd)
             {

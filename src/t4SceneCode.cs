@@ -15,7 +15,7 @@ public class t4SceneCode : MonoBehaviour
     public GUISkin testGUIskin;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private string xy2;
+    private string bottomBtnTxt;
 
     pubvar quiz = new pubvar(); HHFtimer myTimer = new HHFtimer();
     private int testnum = 4;
@@ -236,8 +236,8 @@ public class t4SceneCode : MonoBehaviour
         guiStyle2.fontSize = 32;
         guiStyle2.alignment = TextAnchor.MiddleCenter;
 
-        xy2 = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
-        if (GUI.Button(new Rect(80 + 128, 625, 200, 50), xy2, guiStyle2))
+        bottomBtnTxt = quiz.CngBtnTxt(testnum); // 如果本站所有題目已結束, 則顯示挑戰下一站
+        if (GUI.Button(new Rect(80 + 128, 625, 200, 50), bottomBtnTxt, guiStyle2))
         {
             if (!pubvar.xEnd)
             {

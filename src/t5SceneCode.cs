@@ -18,7 +18,7 @@ public class t5SceneCode : MonoBehaviour
 	public string stringOfKeyin = null;
 	public Texture2D btnTexture = null;
 	pubvar quiz = new pubvar();
-	string xy2;
+	string bottomBtnTxt;
 	
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 5;
@@ -168,8 +168,8 @@ public class t5SceneCode : MonoBehaviour
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		
-		xy2 = quiz.CngBtnTxt(testnum);
-		if (GUI.Button (new Rect(208,625,200,50),xy2, guiStyle2)) {
+		bottomBtnTxt = quiz.CngBtnTxt(testnum);
+		if (GUI.Button (new Rect(208,625,200,50),bottomBtnTxt, guiStyle2)) {
 			rePaintBtn();
 			
 			// While the test runs, this button opens the yes/no dialog drawn below. A yes is then
