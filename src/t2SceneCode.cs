@@ -182,34 +182,34 @@ void X2test(){
 	pubvar.xoopt3 = pubvar.mydic.chnword[pubvar.myoptions[3]];
 	pubvar.xoopt4 = pubvar.mydic.chnword[pubvar.myoptions[4]];
 	// Records go in slots shifted by xitembase so they sit after the typed-test records.
-	int xitem2 = pubvar.xitem + xitembase;
-	pubvar.mypick.tx [xitem2] = pubvar.myoptions [5];
-	pubvar.mypick.pwid [xitem2] = pubvar.myoptions [0];
-	pubvar.mypick.myopt1num [xitem2] = pubvar.myoptions [1];
-	pubvar.mypick.myopt1 [xitem2] = pubvar.xoopt1;		
-	pubvar.mypick.myopt2num [xitem2] = pubvar.myoptions [2];
-	pubvar.mypick.myopt2 [xitem2] = pubvar.xoopt2;
-	pubvar.mypick.myopt3num [xitem2] = pubvar.myoptions [3];
-	pubvar.mypick.myopt3 [xitem2] = pubvar.xoopt3;
-	pubvar.mypick.myopt4num [xitem2] = pubvar.myoptions [4];
-	pubvar.mypick.myopt4 [xitem2] = pubvar.xoopt4;
+	int slot = pubvar.xitem + xitembase;
+	pubvar.mypick.tx [slot] = pubvar.myoptions [5];
+	pubvar.mypick.pwid [slot] = pubvar.myoptions [0];
+	pubvar.mypick.myopt1num [slot] = pubvar.myoptions [1];
+	pubvar.mypick.myopt1 [slot] = pubvar.xoopt1;		
+	pubvar.mypick.myopt2num [slot] = pubvar.myoptions [2];
+	pubvar.mypick.myopt2 [slot] = pubvar.xoopt2;
+	pubvar.mypick.myopt3num [slot] = pubvar.myoptions [3];
+	pubvar.mypick.myopt3 [slot] = pubvar.xoopt3;
+	pubvar.mypick.myopt4num [slot] = pubvar.myoptions [4];
+	pubvar.mypick.myopt4 [slot] = pubvar.xoopt4;
 }
 
 void modifyoxs(int tt, int x1, string y1){
-	int xitem2 = pubvar.xitem + xitembase;	
+	int slot = pubvar.xitem + xitembase;	
 	StopAllCoroutines();		
 	foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 	// The answer is judged by word id, not text, so two choices with the same chnword text are
 	// scored by id only.
 	if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
 		pubvar.oxs [0, tt] = pubvar.oxs [0, tt] + 1;
-		pubvar.mypick.rightwrong [xitem2] = true;
+		pubvar.mypick.rightwrong [slot] = true;
 	} else {
 		pubvar.oxs [1, tt] = pubvar.oxs [1, tt] + 1;
-		pubvar.mypick.rightwrong [xitem2] = false;
+		pubvar.mypick.rightwrong [slot] = false;
 	}
 	// The chosen position is stored, e.g. "3", not the choice text; test 1 stores the typed text.
-	pubvar.mypick.youranswer [xitem2] = x1.ToString();
+	pubvar.mypick.youranswer [slot] = x1.ToString();
 	// Scores, then builds the next item or ends the test when GenItems returns false.
 	if (quiz.GenItems (false, testnum) == true) {
 		X2test ();

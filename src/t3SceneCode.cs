@@ -256,19 +256,19 @@ public class t3SceneCode : MonoBehaviour
         pubvar.xoopt4 = pubvar.mydic.chnword[pubvar.myoptions[4]];
         // The slot is the item number plus this test's base, so each item's options, answer and
         // result are written to one row.
-        int solidx = pubvar.xitem + xitembase;
-        pubvar.mypick.tx[solidx] = pubvar.myoptions[5];
+        int slot = pubvar.xitem + xitembase;
+        pubvar.mypick.tx[slot] = pubvar.myoptions[5];
         // 1234567890 正確答案
-        pubvar.mypick.pwid[solidx] = pubvar.myoptions[0];
+        pubvar.mypick.pwid[slot] = pubvar.myoptions[0];
         // 1234567890 亂數不為正確答案的其他選項都要顯示出來
-        pubvar.mypick.myopt1num[solidx] = pubvar.myoptions[1];
-        pubvar.mypick.myopt1[solidx] = pubvar.xoopt1;
-        pubvar.mypick.myopt2num[solidx] = pubvar.myoptions[2];
-        pubvar.mypick.myopt2[solidx] = pubvar.xoopt2;
-        pubvar.mypick.myopt3num[solidx] = pubvar.myoptions[3];
-        pubvar.mypick.myopt3[solidx] = pubvar.xoopt3;
-        pubvar.mypick.myopt4num[solidx] = pubvar.myoptions[4];
-        pubvar.mypick.myopt4[solidx] = pubvar.xoopt4;
+        pubvar.mypick.myopt1num[slot] = pubvar.myoptions[1];
+        pubvar.mypick.myopt1[slot] = pubvar.xoopt1;
+        pubvar.mypick.myopt2num[slot] = pubvar.myoptions[2];
+        pubvar.mypick.myopt2[slot] = pubvar.xoopt2;
+        pubvar.mypick.myopt3num[slot] = pubvar.myoptions[3];
+        pubvar.mypick.myopt3[slot] = pubvar.xoopt3;
+        pubvar.mypick.myopt4num[slot] = pubvar.myoptions[4];
+        pubvar.mypick.myopt4[slot] = pubvar.xoopt4;
         // 不使用關閉彈跳視窗
         quiz.myCloseWin();
         // 測驗項目按鈕 (每題開頭)
@@ -278,7 +278,7 @@ public class t3SceneCode : MonoBehaviour
     // test number, optionN, option n string
     private void modifyoxs(int tt, int x1, string y1)
     {
-        int solidx = pubvar.xitem + xitembase;
+        int slot = pubvar.xitem + xitembase;
 
         // Stops the current recording and removes its AudioSource, so it does not run on over the
         // next item, whose sound starts in X3test.
@@ -294,17 +294,17 @@ public class t3SceneCode : MonoBehaviour
         {
             pubvar.oxs[0, tt]++;
 
-            pubvar.mypick.rightwrong[solidx] = true;
+            pubvar.mypick.rightwrong[slot] = true;
         }
         else
         {
             pubvar.oxs[1, tt]++;
 
-            pubvar.mypick.rightwrong[solidx] = false;
+            pubvar.mypick.rightwrong[slot] = false;
         }
 
         // The position the learner chose, from 1 to 4, is stored as text.
-        pubvar.mypick.youranswer[solidx] = x1.ToString();
+        pubvar.mypick.youranswer[slot] = x1.ToString();
 
         if (quiz.GenItems(false, testnum))
         {

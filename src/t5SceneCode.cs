@@ -205,17 +205,17 @@ public class t5SceneCode : MonoBehaviour
 		pubvar.xoopt3       = pubvar.mydic.fn[pubvar.myoptions[3]];
 		pubvar.xoopt4       = pubvar.mydic.fn[pubvar.myoptions[4]];
 		// For example, xitembase 8 and xitem 2 give mypick slot 10.
-		int tempptr = pubvar.xitem + xitembase;
-		pubvar.mypick.tx[tempptr]=pubvar.myoptions[5];
-		pubvar.mypick.pwid[tempptr]=pubvar.myoptions[0];
-		pubvar.mypick.myopt1num[tempptr]=pubvar.myoptions[1];
-		pubvar.mypick.myopt1[tempptr]=pubvar.xoopt1;
-		pubvar.mypick.myopt2num[tempptr]=pubvar.myoptions[2];
-		pubvar.mypick.myopt2[tempptr]=pubvar.xoopt2;
-		pubvar.mypick.myopt3num[tempptr]=pubvar.myoptions[3];
-		pubvar.mypick.myopt3[tempptr]=pubvar.xoopt3;
-		pubvar.mypick.myopt4num[tempptr]=pubvar.myoptions[4];
-		pubvar.mypick.myopt4[tempptr]=pubvar.xoopt4;
+		int slot = pubvar.xitem + xitembase;
+		pubvar.mypick.tx[slot]=pubvar.myoptions[5];
+		pubvar.mypick.pwid[slot]=pubvar.myoptions[0];
+		pubvar.mypick.myopt1num[slot]=pubvar.myoptions[1];
+		pubvar.mypick.myopt1[slot]=pubvar.xoopt1;
+		pubvar.mypick.myopt2num[slot]=pubvar.myoptions[2];
+		pubvar.mypick.myopt2[slot]=pubvar.xoopt2;
+		pubvar.mypick.myopt3num[slot]=pubvar.myoptions[3];
+		pubvar.mypick.myopt3[slot]=pubvar.xoopt3;
+		pubvar.mypick.myopt4num[slot]=pubvar.myoptions[4];
+		pubvar.mypick.myopt4[slot]=pubvar.xoopt4;
 		quiz.myCloseWin();
 		StartCoroutine(Play4Sound());
 	}
@@ -224,7 +224,7 @@ public class t5SceneCode : MonoBehaviour
 	/// Scores answer x1 (1 to 4). It is right when that option's index equals myoptions[0].
 	/// </summary>
 	void modifyoxs(int tt, int x1, string y1) {
-		int tempptr = pubvar.xitem + xitembase;
+		int slot = pubvar.xitem + xitembase;
 		// Stop playback and remove its sources first, then clear the highlight, because a stopped
 		// Play4Sound never resets it.
 		StopAllCoroutines();
@@ -232,12 +232,12 @@ public class t5SceneCode : MonoBehaviour
 		rePaintBtn();
 		if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
 			pubvar.oxs[0,tt] = pubvar.oxs[0,tt]+1;
-			pubvar.mypick.rightwrong[tempptr] = true;
+			pubvar.mypick.rightwrong[slot] = true;
 		} else {
 			pubvar.oxs[1,tt] = pubvar.oxs[1,tt]+1;
-			pubvar.mypick.rightwrong[tempptr] = false;
+			pubvar.mypick.rightwrong[slot] = false;
 		}
-		pubvar.mypick.youranswer[tempptr]= x1.ToString();
+		pubvar.mypick.youranswer[slot]= x1.ToString();
 		if (quiz.GenItems(false,testnum)) {X5test ();} else 
 		{pubvar.xEnd=true;quiz.EndofTestX(tt);}
 	}
