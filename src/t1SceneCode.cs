@@ -182,27 +182,27 @@ void X1test(){
 	quiz.myCloseWin ();	
 }
 
-void modifyoxs(int tt, int x1, string y1){
+void modifyoxs(int testNo, int option, string answer){
 	// Stops the playing recording and removes the AudioSources it added, so it is not heard over
 	// the next word.
 	StopAllCoroutines();		
 	foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 	// Match is exact and case-sensitive: "Apple" does not equal "apple", and extra spaces count as
 	// wrong.
-	if (pubvar.mydic.engword [pubvar.myoptions [0]] == y1) {
-		pubvar.oxs [0, tt] = pubvar.oxs [0, tt] + 1;
+	if (pubvar.mydic.engword [pubvar.myoptions [0]] == answer) {
+		pubvar.oxs [0, testNo] = pubvar.oxs [0, testNo] + 1;
 		pubvar.mypick.rightwrong [pubvar.xitem] = true;
 	} else {
-		pubvar.oxs [1, tt] = pubvar.oxs [1, tt] + 1;
+		pubvar.oxs [1, testNo] = pubvar.oxs [1, testNo] + 1;
 		pubvar.mypick.rightwrong [pubvar.xitem] = false;
 	}
-	pubvar.mypick.youranswer [pubvar.xitem] = y1;
+	pubvar.mypick.youranswer [pubvar.xitem] = answer;
 	// After scoring, the next item is built, or the test ends when GenItems reports none left.
 	if (quiz.GenItems (false, testnum) == true) {
 		X1test ();
 	} else {
 		pubvar.xEnd = true;
-		quiz.EndofTestX (tt);
+		quiz.EndofTestX (testNo);
 	}
 }
 

@@ -195,27 +195,27 @@ void X2test(){
 	pubvar.mypick.myopt4 [slot] = pubvar.xoopt4;
 }
 
-void modifyoxs(int tt, int x1, string y1){
+void modifyoxs(int testNo, int option, string answer){
 	int slot = pubvar.xitem + xitembase;	
 	StopAllCoroutines();		
 	foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a);
 	// The answer is judged by word id, not text, so two choices with the same chnword text are
 	// scored by id only.
-	if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
-		pubvar.oxs [0, tt] = pubvar.oxs [0, tt] + 1;
+	if (pubvar.myoptions [0] == pubvar.myoptions [option]) {
+		pubvar.oxs [0, testNo] = pubvar.oxs [0, testNo] + 1;
 		pubvar.mypick.rightwrong [slot] = true;
 	} else {
-		pubvar.oxs [1, tt] = pubvar.oxs [1, tt] + 1;
+		pubvar.oxs [1, testNo] = pubvar.oxs [1, testNo] + 1;
 		pubvar.mypick.rightwrong [slot] = false;
 	}
 	// The chosen position is stored, e.g. "3", not the choice text; test 1 stores the typed text.
-	pubvar.mypick.youranswer [slot] = x1.ToString();
+	pubvar.mypick.youranswer [slot] = option.ToString();
 	// Scores, then builds the next item or ends the test when GenItems returns false.
 	if (quiz.GenItems (false, testnum) == true) {
 		X2test ();
 	} else {
 		pubvar.xEnd = true;
-		quiz.EndofTestX (tt);
+		quiz.EndofTestX (testNo);
 	}
 }
 

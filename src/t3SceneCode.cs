@@ -276,7 +276,7 @@ public class t3SceneCode : MonoBehaviour
     }
 
     // test number, optionN, option n string
-    private void modifyoxs(int tt, int x1, string y1)
+    private void modifyoxs(int testNo, int option, string answer)
     {
         int slot = pubvar.xitem + xitembase;
 
@@ -290,21 +290,21 @@ public class t3SceneCode : MonoBehaviour
 
         // Options are compared by dictionary index, not by the shown text, so two entries with the
         // same meaning still score as different.
-        if (pubvar.myoptions[0] == pubvar.myoptions[x1])
+        if (pubvar.myoptions[0] == pubvar.myoptions[option])
         {
-            pubvar.oxs[0, tt]++;
+            pubvar.oxs[0, testNo]++;
 
             pubvar.mypick.rightwrong[slot] = true;
         }
         else
         {
-            pubvar.oxs[1, tt]++;
+            pubvar.oxs[1, testNo]++;
 
             pubvar.mypick.rightwrong[slot] = false;
         }
 
         // The position the learner chose, from 1 to 4, is stored as text.
-        pubvar.mypick.youranswer[slot] = x1.ToString();
+        pubvar.mypick.youranswer[slot] = option.ToString();
 
         if (quiz.GenItems(false, testnum))
         {
@@ -314,7 +314,7 @@ public class t3SceneCode : MonoBehaviour
         {
             pubvar.xEnd = true;
 
-            quiz.EndofTestX(tt);
+            quiz.EndofTestX(testNo);
         }
 
     }

@@ -337,7 +337,7 @@ public class t4SceneCode : MonoBehaviour
     }
 
     // test number, optionN, option n string
-    private void modifyoxs(int tt, int x1, string y1)
+    private void modifyoxs(int testNo, int option, string answer)
     {
         int slot = pubvar.xitem + xitembase;
 
@@ -349,20 +349,20 @@ public class t4SceneCode : MonoBehaviour
             Destroy(a);
         }
 
-        if (pubvar.myoptions[0] == pubvar.myoptions[x1])
+        if (pubvar.myoptions[0] == pubvar.myoptions[option])
         {
-            pubvar.oxs[0, tt]++;
+            pubvar.oxs[0, testNo]++;
 
             pubvar.mypick.rightwrong[slot] = true;
         }
         else
         {
-            pubvar.oxs[1, tt]++;
+            pubvar.oxs[1, testNo]++;
 
             pubvar.mypick.rightwrong[slot] = false;
         }
 
-        pubvar.mypick.youranswer[slot] = x1.ToString();
+        pubvar.mypick.youranswer[slot] = option.ToString();
 
         if (quiz.GenItems(false, testnum))
         {
@@ -372,7 +372,7 @@ public class t4SceneCode : MonoBehaviour
         {
             pubvar.xEnd = true;
 
-            quiz.EndofTestX(tt);
+            quiz.EndofTestX(testNo);
         }
 
     }

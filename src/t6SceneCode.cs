@@ -224,25 +224,25 @@ public class t6SceneCode : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Scores answer x1 (1 to 4). It is right when that option's index equals myoptions[0].
+	/// Scores the chosen option (1 to 4). It is right when that option's index equals myoptions[0].
 	/// </summary>
-	void modifyoxs(int tt, int x1, string y1) {
+	void modifyoxs(int testNo, int option, string answer) {
 		int slot = pubvar.xitem + xitembase;
 		// Stop playback and remove its sources first, then clear the highlight, because a stopped
 		// Play4Sound never resets it.
 		StopAllCoroutines();
 		foreach (AudioSource a in GetComponents<AudioSource>()) {Destroy(a);}
 		rePaintBtn();
-		if (pubvar.myoptions[0] == pubvar.myoptions[x1]) {
-			pubvar.oxs[0,tt] = pubvar.oxs[0,tt]+1;
+		if (pubvar.myoptions[0] == pubvar.myoptions[option]) {
+			pubvar.oxs[0,testNo] = pubvar.oxs[0,testNo]+1;
 			pubvar.mypick.rightwrong[slot] = true;
 		} else {
-			pubvar.oxs[1,tt] = pubvar.oxs[1,tt]+1;
+			pubvar.oxs[1,testNo] = pubvar.oxs[1,testNo]+1;
 			pubvar.mypick.rightwrong[slot] = false;
 		}
-		pubvar.mypick.youranswer[slot]= x1.ToString();
+		pubvar.mypick.youranswer[slot]= option.ToString();
 		if (quiz.GenItems(false,testnum)) {X6test ();} else 
-		{pubvar.xEnd=true;quiz.EndofTestX(tt);}
+		{pubvar.xEnd=true;quiz.EndofTestX(testNo);}
 	}
 	
 	
