@@ -206,16 +206,15 @@ void modifyoxs(int testNo, int option, string answer){
 	}
 }
 
-IEnumerator PlaySingleSound(int whx){
-	AudioSource yaudio = GetComponent<AudioSource>();
-	// The component from GetComponent is discarded; a new AudioSource is always added.
-	yaudio = gameObject.AddComponent("AudioSource") as AudioSource;
-	string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
-	yaudio.clip = Resources.Load("voices/"+soundFile) as AudioClip;
-	yaudio.Play();
+IEnumerator PlaySingleSound(int which){
+	// A new AudioSource is always added.
+	AudioSource source = gameObject.AddComponent("AudioSource") as AudioSource;
+	string soundFile = pubvar.mydic.fn [pubvar.myoptions [which]];
+	source.clip = Resources.Load("voices/"+soundFile) as AudioClip;
+	source.Play();
 	// Waits for the clip length, then removes only the source it added (modifyoxs removes it when
 	// an answer cuts the wait short); a missing resource leaves clip null and fails here.
-	yield return new WaitForSeconds(yaudio.clip.length);
-	Destroy(yaudio);
+	yield return new WaitForSeconds(source.clip.length);
+	Destroy(source);
 }
 }

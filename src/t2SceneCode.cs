@@ -219,16 +219,15 @@ void modifyoxs(int testNo, int option, string answer){
 	}
 }
 
-IEnumerator PlaySingleSound(int whx){
-	AudioSource yaudio = GetComponent<AudioSource>();
-	// A new AudioSource is always added; the one from GetComponent is never used.
-	yaudio = gameObject.AddComponent("AudioSource") as AudioSource;
-	string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
-	yaudio.clip = Resources.Load("voices/"+soundFile) as AudioClip;
-	yaudio.Play();
+IEnumerator PlaySingleSound(int which){
+	// A new AudioSource is always added.
+	AudioSource source = gameObject.AddComponent("AudioSource") as AudioSource;
+	string soundFile = pubvar.mydic.fn [pubvar.myoptions [which]];
+	source.clip = Resources.Load("voices/"+soundFile) as AudioClip;
+	source.Play();
 	// The source added here is destroyed after the clip ends, or by modifyoxs when
 	// StopAllCoroutines cuts it short.
-	yield return new WaitForSeconds(yaudio.clip.length);
-	Destroy(yaudio);
+	yield return new WaitForSeconds(source.clip.length);
+	Destroy(source);
 }
 }

@@ -320,18 +320,17 @@ public class t3SceneCode : MonoBehaviour
     }
 
     // begin: play sound
-    IEnumerator PlaySingleSound(int whx)
+    IEnumerator PlaySingleSound(int which)
     {
         // Every playback adds its own AudioSource and removes it when the clip ends. Pressing
         // replay quickly can leave several playing together until modifyoxs removes them.
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
-        string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
-        yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
-        yaudio.Play();
+        AudioSource source = (AudioSource)gameObject.AddComponent("AudioSource");
+        string soundFile = pubvar.mydic.fn[pubvar.myoptions[which]];
+        source.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+        source.Play();
         // If the file is missing from Resources/voices, Load returns null and clip.length throws.
         // Playback then stops, and its source stays until modifyoxs removes it.
-        yield return new WaitForSeconds(yaudio.clip.length);
-        Destroy(yaudio);
+        yield return new WaitForSeconds(source.clip.length);
+        Destroy(source);
     }// end: play sound
 }

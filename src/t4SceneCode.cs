@@ -378,15 +378,14 @@ public class t4SceneCode : MonoBehaviour
     }
 
     // begin: play sound
-    IEnumerator PlaySingleSound(int whx)
+    IEnumerator PlaySingleSound(int which)
     {
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
-        string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
-        yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
-        yaudio.Play();
-        yield return new WaitForSeconds(yaudio.clip.length);
-        Destroy(yaudio);
+        AudioSource source = (AudioSource)gameObject.AddComponent("AudioSource");
+        string soundFile = pubvar.mydic.fn[pubvar.myoptions[which]];
+        source.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+        source.Play();
+        yield return new WaitForSeconds(source.clip.length);
+        Destroy(source);
     }// end: play sound
 
     // 產生假的單字, 為另一項的問答題提供加試題的機會

@@ -248,13 +248,12 @@ public class t5SceneCode : MonoBehaviour
 	/// and returns the previous button to xtmp.
 	/// </summary>
 	IEnumerator Play4Sound() {
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio =(AudioSource)gameObject.AddComponent("AudioSource");
+		AudioSource source = (AudioSource)gameObject.AddComponent("AudioSource");
 		
 		for (int i=1;i<=4;i++) {
 			string soundFile = pubvar.mydic.fn[pubvar.myoptions[i]];			
-			yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
-			yaudio.Play ();
+			source.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+			source.Play ();
 			switch(i) {
 			case 1: testGUIskin.customStyles[2].normal.background = ytmp;
 				break;
@@ -269,23 +268,22 @@ public class t5SceneCode : MonoBehaviour
 				break;
 			}
 			// Waiting the full clip length keeps the recordings from overlapping.
-			yield return new WaitForSeconds(yaudio.clip.length);
+			yield return new WaitForSeconds(source.clip.length);
 		}
 		testGUIskin.customStyles[5].normal.background = xtmp;
-		Destroy (yaudio);
+		Destroy (source);
 	}
 	
 	/// <summary>
-	/// Plays option whx on its own AudioSource and destroys it after the clip's length.
+	/// Plays myoptions[which] on its own AudioSource and destroys it after the clip's length.
 	/// </summary>
-	IEnumerator PlaySingleSound(int whx) {
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio =(AudioSource)gameObject.AddComponent("AudioSource");
-		string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];			
-		yaudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
-		yaudio.Play ();
-		yield return new WaitForSeconds(yaudio.clip.length);
-		Destroy (yaudio);
+	IEnumerator PlaySingleSound(int which) {
+		AudioSource source = (AudioSource)gameObject.AddComponent("AudioSource");
+		string soundFile = pubvar.mydic.fn[pubvar.myoptions[which]];			
+		source.clip = (AudioClip)Resources.Load("voices/" + soundFile);
+		source.Play ();
+		yield return new WaitForSeconds(source.clip.length);
+		Destroy (source);
 	}	
 	
 	/// <summary>
