@@ -281,9 +281,9 @@ public class t4SceneCode : MonoBehaviour
         pubvar.xoopt4 = string.Empty;
         pubvar.xtarget = pubvar.mydic.engword[pubvar.myoptions[0]];
         genfakewords(pubvar.xtarget);
-        int felem = 0;
+        int fakesUsed = 0;
         // The option whose index equals myoptions[0] shows the real spelling. The others take
-        // fakes in order, so felem counts how many fakes are used, at most three if exactly one
+        // fakes in order, so fakesUsed counts how many fakes are used, at most three if exactly one
         // option is right.
         if (pubvar.myoptions[1] == pubvar.myoptions[0])
         {
@@ -291,7 +291,7 @@ public class t4SceneCode : MonoBehaviour
         }
         else
         {
-            pubvar.xoopt1 = selectedfakestr[felem++];
+            pubvar.xoopt1 = selectedfakestr[fakesUsed++];
         }
         if (pubvar.myoptions[2] == pubvar.myoptions[0])
         {
@@ -299,7 +299,7 @@ public class t4SceneCode : MonoBehaviour
         }
         else
         {
-            pubvar.xoopt2 = selectedfakestr[felem++];
+            pubvar.xoopt2 = selectedfakestr[fakesUsed++];
         }
         if (pubvar.myoptions[3] == pubvar.myoptions[0])
         {
@@ -307,7 +307,7 @@ public class t4SceneCode : MonoBehaviour
         }
         else
         {
-            pubvar.xoopt3 = selectedfakestr[felem++];
+            pubvar.xoopt3 = selectedfakestr[fakesUsed++];
         }
         if (pubvar.myoptions[4] == pubvar.myoptions[0])
         {
@@ -315,7 +315,7 @@ public class t4SceneCode : MonoBehaviour
         }
         else
         {
-            pubvar.xoopt4 = selectedfakestr[felem++];
+            pubvar.xoopt4 = selectedfakestr[fakesUsed++];
         }
         int slot = pubvar.xitem + xitembase;
         pubvar.mypick.tx[slot] = pubvar.myoptions[5];
@@ -389,25 +389,25 @@ public class t4SceneCode : MonoBehaviour
     }// end: play sound
 
     // 產生假的單字, 為另一項的問答題提供加試題的機會
-    private void genfakewords(string org)
+    private void genfakewords(string word)
     {
         string tmpst = string.Empty; int chv = 0, i, x, y, j;
         xxflag = false;
         // For a phrase only the longest word is altered, and addPrePost rebuilds the full phrase
         // around it.
-        if (org.Contains(" "))
+        if (word.Contains(" "))
         {
             // 如果功能字有2個字以上時 該原始字串為rntstr之陣列, 判斷而來
-            tmpst = getLongestWord(org);
+            tmpst = getLongestWord(word);
             xxflag = true; // 代表原始字串為兩個字以上
         }
         else
         {
-            tmpst = org; // 若是字串僅只有一個單字
+            tmpst = word; // 若是字串僅只有一個單字
         }
         // -----------------------------------------------
 
-        int xm = tmpst.Length;
+        int length = tmpst.Length;
         // 清除陣列首先
         for (i = 0, x = 0; i <= 9; i++)
         {
@@ -415,26 +415,25 @@ public class t4SceneCode : MonoBehaviour
         }
         // -----------------------------------------------
         // 顯示出這十個做為假的字首
-        for (i = 0, chv = 0, x = 0; i < xm; i++)
+        for (i = 0, chv = 0, x = 0; i < length; i++)
         {
-            char objAsCharacter = tmpst[i];
-            chv = (int)objAsCharacter; // 轉成Unicode
+            chv = tmpst[i]; // 轉成Unicode
             if ((chv <= (97 + 25)) && (chv >= 97))//符合英文小寫字母之範圍
             {
                 // 儲存第一個假字
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 1] + tmpst.Substring(i + 1, (xm - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 1] + tmpst.Substring(i + 1, (length - i - 1));
                 // 儲存第二個假字
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 2] + tmpst.Substring(i + 1, (xm - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 2] + tmpst.Substring(i + 1, (length - i - 1));
                 // 儲存第三個假字
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 3] + tmpst.Substring(i + 1, (xm - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 97), 3] + tmpst.Substring(i + 1, (length - i - 1));
             }
             // Uppercase letters use the same row, upper-cased. Characters that are not letters
             // give no fakes, so a word with few letters can leave slots empty.
             if ((chv <= (65 + 25)) && (chv >= 65))//符合英文大寫字母之Unicode範圍
             {
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 1].ToUpper() + tmpst.Substring(i + 1, (xm - i - 1));
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 2].ToUpper() + tmpst.Substring(i + 1, (xm - i - 1));
-                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 3].ToUpper() + tmpst.Substring(i + 1, (xm - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 1].ToUpper() + tmpst.Substring(i + 1, (length - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 2].ToUpper() + tmpst.Substring(i + 1, (length - i - 1));
+                fakestr[x++] = tmpst.Substring(0, i) + faketable[(chv - 65), 3].ToUpper() + tmpst.Substring(i + 1, (length - i - 1));
             }
             // Checked after each letter. Three fakes per letter means x stops at 9, so slot 9 is
             // only reached by the duplicate replacement below.
@@ -479,7 +478,7 @@ public class t4SceneCode : MonoBehaviour
                 }
                 else
                 {
-                    tmpst = addPrePost((string)fakestr[i]);
+                    tmpst = addPrePost(fakestr[i]);
                 }
                 // When a candidate matches one already picked, the loop moves on to the next one.
                 // At the last slot it puts a fixed word into fakestr[9] instead of the duplicate.
@@ -498,11 +497,11 @@ public class t4SceneCode : MonoBehaviour
             }
             if (!xxflag)
             {
-                selectedfakestr[x] = (string)fakestr[i];
+                selectedfakestr[x] = fakestr[i];
             }
             else
             {
-                selectedfakestr[x] = addPrePost((string)fakestr[i]);
+                selectedfakestr[x] = addPrePost(fakestr[i]);
             }
             x++;
             if (x >= 3)
@@ -513,40 +512,40 @@ public class t4SceneCode : MonoBehaviour
     }// genfakewords
 
     // 找出最長的字
-    public string getLongestWord(string inx)
+    public string getLongestWord(string phrase)
     {
         // Only a strictly longer word replaces the current one, so on a tie the earliest longest
         // word is kept. For "bob goodbye", whichrnt is 1.
-        string strRnt = string.Empty;
+        string longest = string.Empty;
         whichrnt = -1;
         int maxw = 0;
         // 分離字元劃分
-        rntstr = inx.Split(' ');
+        rntstr = phrase.Split(' ');
         for (int i = 0; i < rntstr.Length; i++) // bingo 挑到最長英文字
         {
             // 若新字串長度大於原來長度時v, 則以新字串是為最長 bob,goodbye==>goodbye
             if (rntstr[i].Length > maxw)
             {
-                strRnt = rntstr[i];
-                maxw = strRnt.Length;
+                longest = rntstr[i];
+                maxw = longest.Length;
                 if (i >= 0) { whichrnt = i; } // save index successful
             }
         }
-        return (strRnt);
+        return (longest);
     }// getLongestWord
 
     /// <summary>
-    /// Rebuilds the phrase using inx in place of the longest word. The other words already end in
-    /// the space added by genfakewords, which is why only inx gets a space added here.
+    /// Rebuilds the phrase using fake in place of the longest word. The other words already end in
+    /// the space added by genfakewords, which is why only fake gets a space added here.
     /// </summary>
-    private string addPrePost(string inx)
+    private string addPrePost(string fake)
     {
         string tmpw = string.Empty;
         for (int i = 0; i < rntstr.Length; i++)
         {
             if (i == whichrnt)
             {
-                tmpw = tmpw + inx + " ";
+                tmpw = tmpw + fake + " ";
             }
             else
             {
