@@ -84,7 +84,7 @@ void OnGUI() {
 	GUI.DrawTexture (new Rect (300, 105, 40, 40), t1Icon);
 	guiStyle.fontSize = 36;
 	guiStyle.alignment = TextAnchor.MiddleLeft;
-	GUI.Label (new Rect (350, 105, 550, 40), pubvar.testTitles [1], guiStyle); 	
+	GUI.Label (new Rect (350, 105, 550, 40), pubvar.testTitles [testnum], guiStyle); 	
 	guiStyle.fontSize = 22;
 	guiStyle.richText = true;
 	if (pubvar.xitem == 1) {

@@ -83,7 +83,7 @@ void OnGUI() {
 	GUI.DrawTexture (new Rect (300, 105, 40, 40), t2Icon);
 	guiStyle.fontSize = 36;
 	guiStyle.alignment = TextAnchor.MiddleLeft;
-	GUI.Label (new Rect (350, 105, 550, 40), pubvar.testTitles [2], guiStyle); 	
+	GUI.Label (new Rect (350, 105, 550, 40), pubvar.testTitles [testnum], guiStyle); 	
 	guiStyle.alignment = TextAnchor.MiddleCenter;
 	guiStyle.wordWrap = true;
 	guiStyle.fontSize = 32;

@@ -145,7 +145,7 @@ public class t4SceneCode : MonoBehaviour
         GUI.DrawTexture(new Rect(300, 105, 40, 40), t3Icon);
         guiStyle.fontSize = 36;
         guiStyle.alignment = TextAnchor.MiddleLeft;
-        GUI.Label(new Rect(350, 105, 550, 40), pubvar.testTitles[4], guiStyle);
+        GUI.Label(new Rect(350, 105, 550, 40), pubvar.testTitles[testnum], guiStyle);
         // This alignment is replaced a few lines below before any draw uses it.
         guiStyle.alignment = TextAnchor.MiddleCenter;
 

@@ -93,7 +93,7 @@ public class t5SceneCode : MonoBehaviour
 		
 		guiStyle.fontSize = 36;
 		guiStyle.alignment=TextAnchor.MiddleLeft;
-		GUI.Label (new Rect(350,105,550,40), pubvar.testTitles[5],guiStyle);
+		GUI.Label (new Rect(350,105,550,40), pubvar.testTitles[testnum],guiStyle);
 		
 		Event e = Event.current;
 		
