@@ -52,7 +52,7 @@ public static class Program
             {
                 GUISkin skin = new GUISkin();
                 skin.customStyles = new GUIStyle[6];
-                for (int i = 0; i < 6; i++) skin.customStyles[i] = new GUIStyle();
+                for (int i = 0; i < skin.customStyles.Length; i++) skin.customStyles[i] = new GUIStyle();
                 field.SetValue(screen, skin);
             }
             else if (field.FieldType == typeof(string) && field.GetValue(screen) == null)

@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job through the start's own path: a scene opened as the start opens it, then its commands.
+/// The quiz through the start's own path: a scene opened as the start opens it, then its commands.
 /// </summary>
 public class QuizTests
 {
